@@ -22,5 +22,9 @@ namespace RalneVo.GalraLor
         /// </summary>
         [DispId(3), MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
         public virtual extern bool VerifyTicketForCurrentUser([MarshalAs(UnmanagedType.BStr)] string Ticket);
+        /// <summary>
+        /// Raised through the server's IUpdLvlNotifySink connection point.
+        /// </summary>
+        public virtual extern event IUpdLvlNotifySink_SendPasswordEventHandler SendPassword;
     }
 }
