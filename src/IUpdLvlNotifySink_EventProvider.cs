@@ -22,12 +22,9 @@ namespace RalneVo.GalraLor
 	    // A one time initialization that is called by add_XXX before the first event subscription is made
 	    private void Init()
 	    {
-		IConnectionPoint point = null;
-
 		// This is the interface ID of the sink whose connection point is wanted.
 		Guid refiid = new Guid(new byte[] { 0x60, 0x97, 0x48, 0x6f, 0x94, 0xd8, 220, 0x11, 0x95, 0xff, 8, 0, 0x20, 12, 0x9a, 0x66 });
-		m_ConnectionPointContainer.FindConnectionPoint(ref refiid, out point);
-		m_ConnectionPoint = point;
+		m_ConnectionPointContainer.FindConnectionPoint(ref refiid, out m_ConnectionPoint);
 		m_aEventSinkHelpers = new ArrayList();
 	    }
 	    #endregion
@@ -59,10 +56,8 @@ namespace RalneVo.GalraLor
 
 		    // Add new delegate to new sink helper object
 		    IUpdLvlNotifySink_SinkHelper eventSinkHelper = new IUpdLvlNotifySink_SinkHelper();
-		    Int32 nCookie = 0;
 		    // Advise returns the cookie that Unadvise needs later.
-		    m_ConnectionPoint.Advise(eventSinkHelper, out nCookie);
-		    eventSinkHelper.m_dwCookie = nCookie;
+		    m_ConnectionPoint.Advise(eventSinkHelper, out eventSinkHelper.m_dwCookie);
 		    eventSinkHelper.m_SendPasswordDelegate = newDelegate;
 		    m_aEventSinkHelpers.Add(eventSinkHelper);
 		}
