@@ -8,7 +8,7 @@ namespace RalneVo.GalraLor
     /// </summary>
     [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
-    public sealed class IUpdLvlNotifySink_SinkHelper : RalneVo.GalraLor.IUpdLvlNotifySink
+    public sealed class IUpdLvlNotifySink_SinkHelper : IUpdLvlNotifySink
     {
         /// <summary>
         /// Connection cookie from advising the connection point; zero means not yet connected.
@@ -33,7 +33,6 @@ namespace RalneVo.GalraLor
             if (l_SendPasswordDelegate != null)
             {
                 l_SendPasswordDelegate(CurrentLevel);
-                return;
             }
         }
     }
